@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System.Text.RegularExpressions;
-using SelbeRio.Common;
+using EduUtils.Common;
 using System;
 
 /// <summary>

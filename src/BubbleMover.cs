@@ -6,8 +6,6 @@ using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Bubble-blowing mini-game: obstacles are picked at random once at start, each hit costs a life,

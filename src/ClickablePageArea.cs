@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using SelbeRio.Events;
+using EduUtils.Events;
 
 public class ClickablePageArea : MonoBehaviour {
     

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SelbeRio.Events;
+using EduUtils.Events;
 
 /// <summary>
 /// Holds a chapter page index and has no behaviour of its own.

@@ -4,7 +4,6 @@ using EduUtils;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
-using EduUtils.Saver;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;

@@ -90,7 +90,7 @@ public class CounterGame : MainGameScript{
     private void numberButtonClick(ObjectSequence target, MouseEventType type){
         if (type == MouseEventType.MouseDown && canClick){
             // Button children are ordered from one upward, so child index 0 means the answer 1.
-            var val = target.CurrentChildIndex + 1;
+            var val = (int) target.CurrentChildIndex + 1;
             if (val == currentCount){
                 Debug.Log("Good click!");
                 sManager.Play(goodFXClip);

@@ -4,7 +4,6 @@ using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.Serialization;
 using System.Collections.Generic;
 
 /// <summary>

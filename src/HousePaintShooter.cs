@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using EduUtils.Visual;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// House game: the blinking house must be tapped; each correct tap shoots paint at it, and once

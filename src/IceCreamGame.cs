@@ -10,7 +10,6 @@ using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
 /// <summary>

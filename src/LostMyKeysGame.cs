@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using EduUtils;
-using EduUtils.Data;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
-using EduUtils.Saver;
 using EduUtils.Sound;
 using EduUtils.Visual;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Keys game: each round moves the camera to a question, plays its spoken clue, pops the answer

@@ -5,7 +5,6 @@ using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// True-or-false game: the question sprite's child name starts with the name of the correct answer

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SelbeRio.Interface.VirtualRevista.Areas.Internal;
+using EduUtils.Interface.VirtualRevista.Areas.Internal;
 
 [CreateAssetMenu(fileName = "VirutalBookMetadadaGenerator", menuName = "ScriptableObjects/VirtualBookMetadataGenerator", order = 1)]
 public class VirtualBookMetadataGenerator : AbstractMetadataGenerator {

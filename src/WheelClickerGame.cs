@@ -1,13 +1,11 @@
 using UnityEngine;
-using SelbeRio.Interface;
-using SelbeRio.Visual;
-using SelbeRio.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Visual;
+using EduUtils.GameUtil;
 using DG.Tweening;
-using SelbeRio.GameUtil.RandomizerRules;
-using SelbeRio.Events;
-using SelbeRio.Ads;
-using SelbeRio.Sound;
-using SelbeRio.LightObjects;
+using static EduUtils.GameUtil.RandomizerRules;
+using EduUtils.Events;
+using EduUtils.Sound;
 
 /// <summary>
 /// Wheels fall from spawn points. Clicking the requested size counts toward toClick, and clicking
@@ -26,7 +24,7 @@ public class WheelClickerGame : MainGameScript {
 
 	public GameObject relistenButton;
 
-	public SelbeRio.GameUtil.LifeHUD lifeHUD;
+	public EduUtils.GameUtil.LifeHUD lifeHUD;
 
 	public int clicked;
 	public GameObject goodEffectPrefab;
