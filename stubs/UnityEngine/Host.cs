@@ -35,7 +35,7 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (done || Time.time < resumeAt || (waitingFor != null && !waitingFor.done)) return;
+            if (done || Time.time + 1e-4f < resumeAt || (waitingFor != null && !waitingFor.done)) return;
             waitingFor = null;
             while (stack.Count > 0)
             {
