@@ -105,9 +105,17 @@ public static class Play
 		if (Result != null) Console.WriteLine(Result == 1 ? "won" : "lost");
 	}
 
+	/// <summary>The active object named so; "NAME at (X, Y)", as look prints it, picks the one of that name nearest there.</summary>
 	static GameObject Find(string name)
 	{
 		var found = GameObject.Find(name);
+		var at = System.Text.RegularExpressions.Regex.Match(name, @"^(.+) at \((-?[\d.]+), (-?[\d.]+)\)$");
+		if (found == null && at.Success)
+		{
+			var spot = new Vector3(float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(at.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), 0);
+			found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == at.Groups[1].Value)
+				.OrderBy(t => Vector3.Distance(new Vector3(t.position.x, t.position.y, 0), spot)).Select(t => t.gameObject).FirstOrDefault();
+		}
 		if (found == null) Console.WriteLine("no active object named " + name);
 		return found;
 	}
