@@ -1,0 +1,29 @@
+using EduUtils.GameUtil;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>
+	/// Big and small wheels fall from five spawn points; the voice (and the log) asks for one size,
+	/// the relisten button says it again. Three lives.
+	/// </summary>
+	public static void WheelClickerGame()
+	{
+		var game = Make("WheelClickerGame").AddComponent<WheelClickerGame>();
+		game.toClick = 10;
+		game.wheelFallSpeed = 6;
+		game.bgSound = Clip("Music", 60);
+		game.goodFxSound = Clip("Good");
+		game.badFxSound = Clip("Bad");
+		game.speechFX = Clips(1.5f, "BigWheels", "SmallWheels");
+		game.relistenButton = Picture("Relisten", new Vector3(-8, 4.3f));
+		var lives = Make("Lives", new Vector3(6, 4.6f));
+		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(6 + i, 4.6f), lives.transform, 0.8f, 0.8f);
+		game.lifeHUD = lives.AddComponent<LifeHUD>();
+		game.goodEffectPrefab = Effect("GoodEffect").gameObject;
+		game.bigWheelPrefab = Sequence("BigWheel", Vector3.zero, Play.Prefabs.transform, "BigCarWheel", "BigBikeWheel", "BigTractorWheel");
+		game.smallWheelPrefab = Sequence("SmallWheel", Vector3.zero, Play.Prefabs.transform, "SmallCarWheel", "SmallBikeWheel", "SmallTractorWheel");
+		game.spawnPoints = new Transform[5];
+		for (int i = 0; i < 5; i++) game.spawnPoints[i] = Make("Spawn" + i, new Vector3(-6 + 3 * i, 6.5f)).transform;
+	}
+}
