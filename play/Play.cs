@@ -120,14 +120,15 @@ public static class Play
 		return found;
 	}
 
-	/// <summary>What the screen shows: each active object with an enabled sprite, and its position.</summary>
+	/// <summary>What the screen shows: each active object with an enabled sprite, its position, and the object it is part of.</summary>
 	static void Look()
 	{
 		foreach (var r in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
 			if (r.enabled && r.sprite != null)
 			{
 				var p = r.transform.position;
-				Console.WriteLine("{0} at ({1:0.##}, {2:0.##})", r.name, p.x, p.y);
+				var parent = r.transform.parent;
+				Console.WriteLine("{0} at ({1:0.##}, {2:0.##}){3}", r.name, p.x, p.y, parent == null || parent == Root.transform ? "" : " in " + parent.name);
 			}
 	}
 }
