@@ -124,7 +124,7 @@ public static class Play
 	static void Look()
 	{
 		foreach (var r in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
-			if (r.enabled && r.sprite != null)
+			if (r.enabled && r.sprite != null && r.bounds.size.x * r.bounds.size.y > 0)
 			{
 				var p = r.transform.position;
 				var parent = r.transform.parent;
