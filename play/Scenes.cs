@@ -1,3 +1,4 @@
+using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -31,6 +32,14 @@ public static partial class Scenes
 		go.AddComponent<SpriteRenderer>().sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
 		return go;
+	}
+
+	/// <summary>A LifeHUD with three life icons, left to right from the position.</summary>
+	static LifeHUD Lives(Vector3 position, Transform parent = null)
+	{
+		var hud = Make("Lives", position, parent);
+		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), position + new Vector3(i * 0.8f, 0), hud.transform, 0.6f, 0.6f);
+		return hud.AddComponent<LifeHUD>();
 	}
 
 	/// <summary>An ObjectSequence with one picture child per name, all at its position.</summary>

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using EduUtils.GameUtil;
 using UnityEngine;
 
 public static partial class Scenes
@@ -28,7 +27,7 @@ public static partial class Scenes
 		game.bgMoveAnim = anim;
 		game.goodEffectPrefab = Effect("GoodEffect", 2).gameObject;
 		game.explosionEffectPrefab = Effect("Explosion").gameObject;
-		game.lifeHUD = LivesRow(new Vector3(-7, 4.3f), 3);
+		game.lifeHUD = Lives(new Vector3(-7, 4.3f));
 
 		// The map: a pair of asteroids every 15 units with a gap from -1.8 to 1.8 at the ship's height.
 		var map = Make("Map");
@@ -46,13 +45,5 @@ public static partial class Scenes
 	static void BirdieRock(string name, Vector3 position, Transform parent)
 	{
 		Picture(name, position, parent, 1.5f, 4.4f).GetComponent<Collider2D>().isTrigger = true;
-	}
-
-	/// <summary>A LifeHUD with one icon child per life, left to right.</summary>
-	static LifeHUD LivesRow(Vector3 position, int lives, Transform parent = null)
-	{
-		var hud = Make("Lives", position, parent);
-		for (int i = 0; i < lives; i++) Picture("Life" + (i + 1), position + new Vector3(i * 0.8f, 0), hud.transform, 0.6f, 0.6f);
-		return hud.AddComponent<LifeHUD>();
 	}
 }

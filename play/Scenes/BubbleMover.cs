@@ -46,7 +46,7 @@ public static partial class Scenes
 		game.goodFxSound = Clip("win", 2);
 		game.badFxSound = Clip("pop");
 		game.fanFxSound = Clip("fan", 3);
-		game.lifeHUD = LivesRow(new Vector3(-6, 4.3f), 3, cam.transform);
+		game.lifeHUD = Lives(new Vector3(-6, 4.3f), cam.transform);
 		game.goodEffectPrefab = Effect("Sparkles", 1.5f);
 		game.badEffectPrefab = Effect("Splash");
 		game.bg = bg.transform;

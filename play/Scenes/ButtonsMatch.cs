@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using UnityEngine;
 
 public static partial class Scenes
@@ -14,9 +13,7 @@ public static partial class Scenes
 		game.goodFX = Clip("Good");
 		game.badFX = Clip("Bad");
 		game.clickFX = Clip("Click", 0.2f);
-		var lives = Make("Lives", new Vector3(6, 4.6f));
-		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(6 + i, 4.6f), lives.transform, 0.8f, 0.8f);
-		game.lifeHUD = lives.AddComponent<LifeHUD>();
+		game.lifeHUD = Lives(new Vector3(6, 4.6f));
 		var button = Sequence("Button", Vector3.zero, Play.Prefabs.transform, "Grey", "Blue", "Gold");
 		button.gameObject.AddComponent<ButtonObject>();
 		game.buttonPrefab = button.gameObject;

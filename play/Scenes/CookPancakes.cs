@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -15,9 +14,7 @@ public static partial class Scenes
 		game.bgSound = Clip("Background", 30);
 		game.goodFxSound = Clip("Good");
 		game.badFxSound = Clip("Bad");
-		var lives = Make("Lives", new Vector3(-7, 4.5f));
-		for (int i = 1; i <= 3; i++) Picture("Life" + i, new Vector3(-8 + i, 4.5f), lives.transform, 0.5f, 0.5f);
-		game.lifeHUD = lives.AddComponent<LifeHUD>();
+		game.lifeHUD = Lives(new Vector3(-7, 4.5f));
 		game.goodEffectPrefab = Effect("GoodEffect").gameObject;
 		game.cookedPancakes = new GameObject[6];
 		for (int i = 0; i < game.cookedPancakes.Length; i++)

@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -22,9 +21,7 @@ public static partial class Scenes
 			game.speechFX[i] = Clip("Say" + vegetables[i], 2);
 			game.speechFX[3 + i] = Clip("Say" + fruits[i], 2);
 		}
-		var lives = Make("Lives", new Vector3(-7, 4.5f));
-		for (int i = 1; i <= 3; i++) Picture("Life" + i, new Vector3(-8 + i, 4.5f), lives.transform, 0.5f, 0.5f);
-		game.lifeHUD = lives.AddComponent<LifeHUD>();
+		game.lifeHUD = Lives(new Vector3(-7, 4.5f));
 		game.relistenButton = Picture("Relisten", new Vector3(7, 4.5f));
 		game.goodEffectPrefab = Effect("GoodEffect");
 		game.vegetables = Items("Vegetables", vegetables);

@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -16,7 +15,7 @@ public static partial class Scenes
 		game.goodFxSound = Clip("catch");
 		game.badFxSound = Clip("crack");
 		game.chickenFxSound = Clip("cluck", 2);
-		game.lifeHUD = HeartsHUD(3);
+		game.lifeHUD = Lives(new Vector3(-8, 4.5f));
 		game.goodEffectPrefab = Effect("Stars");
 		game.chickens = new GameObject[3];
 		for (int i = 0; i < 3; i++)
@@ -35,13 +34,5 @@ public static partial class Scenes
 		egg.AddComponent<CircleCollider2D>().radius = 0.3f;
 		egg.AddComponent<ObjectSequence>();
 		game.eggPrefab = egg;
-	}
-
-	/// <summary>A LifeHUD in the top left corner with one heart per life.</summary>
-	static LifeHUD HeartsHUD(int count)
-	{
-		var hud = Make("LifeHUD", new Vector3(-8, 4.5f));
-		for (int i = 0; i < count; i++) Picture("Life" + (i + 1), new Vector3(-8 + 0.6f * i, 4.5f), hud.transform, 0.5f, 0.5f);
-		return hud.AddComponent<LifeHUD>();
 	}
 }

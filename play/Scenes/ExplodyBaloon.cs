@@ -21,7 +21,7 @@ public static partial class Scenes
 		game.bgSound = Clip("balloon_music", 60);
 		game.goodFxSound = Clip("block");
 		game.badFxSound = Clip("pop");
-		game.lifeHUD = LivesRow(new Vector3(-7, 4.3f), 3);
+		game.lifeHUD = Lives(new Vector3(-7, 4.3f));
 		game.startFrom = 0.2f;
 		game.goTo = 0.75f;
 		game.speed = 0.002f;

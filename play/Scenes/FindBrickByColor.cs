@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -16,8 +15,7 @@ public static partial class Scenes
 		game.goodFxSound = Clip("Good");
 		game.badFxSound = Clip("Bad");
 		game.speechFX = Clips(1.5f, "SayRed", "SayGreen", "SayBlue", "SayYellow");
-		game.lifeHUD = Make("Lives", new Vector3(-7, 4)).AddComponent<LifeHUD>();
-		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(-7 + i * 0.6f, 4), game.lifeHUD.transform, 0.5f, 0.5f);
+		game.lifeHUD = Lives(new Vector3(-7, 4));
 		game.relistenButton = Picture("Relisten", new Vector3(7, 4));
 		game.goodEffectPrefab = Effect("Stars").gameObject;
 		game.brickParents = new Transform[2];

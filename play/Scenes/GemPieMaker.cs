@@ -17,7 +17,7 @@ public static partial class Scenes
 		game.goodFxSound = Clip("good");
 		game.badFxSound = Clip("bad");
 		game.speechFX = Clips(2, "onePie", "twoPies", "threePies", "strawberryJam", "blueberryJam", "apricotJam");
-		game.lifeHUD = HeartsHUD(3);
+		game.lifeHUD = Lives(new Vector3(-8, 4.5f));
 		game.relistenButton = Picture("Relisten", new Vector3(8, 4.5f));
 		game.goodEffectPrefab = Effect("GoodStars").gameObject;
 		game.badEffectPrefab = Effect("BadSmoke").gameObject;

@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -16,9 +15,7 @@ public static partial class Scenes
 		game.goodFxSound = Clip("Good");
 		game.shootFxSound = Clip("Shoot", 0.5f);
 		game.badFxSound = Clip("Bad");
-		var lives = Make("Lives", new Vector3(6, 4.6f));
-		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(6 + i, 4.6f), lives.transform, 0.8f, 0.8f);
-		game.lifeHUD = lives.AddComponent<LifeHUD>();
+		game.lifeHUD = Lives(new Vector3(6, 4.6f));
 		game.goodEffectPrefab = Effect("Sparkles", 1.5f);
 		var spots = new[] { new Vector3(-6.5f, 0), new Vector3(-2.2f, 2.5f), new Vector3(2.2f, 2.5f), new Vector3(6.5f, 0) };
 		game.houses = new GameObject[4];

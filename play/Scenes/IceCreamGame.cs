@@ -17,7 +17,7 @@ public static partial class Scenes
 		game.goodFxSound = Clip("good");
 		game.badFxSound = Clip("bad");
 		game.speechFX = Clips(2, "whereIsTheCircle", "whereIsTheSquare", "whereIsTheTriangle");
-		game.lifeHUD = HeartsHUD(3);
+		game.lifeHUD = Lives(new Vector3(-8, 4.5f));
 		game.relistenButton = Picture("Relisten", new Vector3(8, 4.5f));
 		game.goodEffectPrefab = Effect("Sparkles");
 		game.greenBar = Picture("GreenBar", new Vector3(0, 4.5f), null, 6, 0.4f).transform;

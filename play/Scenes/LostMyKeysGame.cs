@@ -17,8 +17,7 @@ public static partial class Scenes
 		game.bgSound = Clip("house", 30);
 		game.goodFxSound = Clip("good");
 		game.badFxSound = Clip("bad");
-		game.lifeHUD = HeartsHUD(3);
-		game.lifeHUD.transform.parent = camera.transform;
+		game.lifeHUD = Lives(new Vector3(-8, 4.5f), camera.transform);
 		game.relistenButton = Picture("Relisten", new Vector3(8, 4.5f), camera.transform);
 		game.effectPrefab = Effect("KeySparkles");
 		game.questions = new KeyQuestion[rooms.Length];

@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -21,8 +20,7 @@ public static partial class Scenes
 		game.badFxSound = Clip("Bad");
 		game.speechFX = new AudioClip[questions.Length];
 		for (int i = 0; i < questions.Length; i++) game.speechFX[i] = Clip("Say " + questions[i], 2.5f);
-		game.lifeHUD = Make("Lives", new Vector3(-7, 4)).AddComponent<LifeHUD>();
-		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(-7 + i * 0.6f, 4), game.lifeHUD.transform, 0.5f, 0.5f);
+		game.lifeHUD = Lives(new Vector3(-7, 4));
 		game.relistenButton = Picture("Relisten", new Vector3(7, 4));
 		game.questionSprite = Sequence("Question", new Vector3(0, 1.5f), null, questions);
 		game.trueButton = Picture("true", new Vector3(-2.5f, -3), null, 2, 1.5f);

@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -18,8 +17,7 @@ public static partial class Scenes
 		game.badFxSound = Clip("Bad");
 		game.bigAnimalsSpeechFX = Clips(2.5f, "SayCal", "SayCow", "SayMagar");
 		game.smallAnimalsSpeechFX = Clips(2.5f, "SayCat", "SayDog", "SayDuck");
-		game.lifeHUD = Make("Lives", new Vector3(-7, 4)).AddComponent<LifeHUD>();
-		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(-7 + i * 0.6f, 4), game.lifeHUD.transform, 0.5f, 0.5f);
+		game.lifeHUD = Lives(new Vector3(-7, 4));
 		game.relistenButton = Picture("Relisten", new Vector3(7, 4));
 		game.goodEffectPrefab = Effect("Stars");
 		game.bigAnimals = new ObjectSequence[3];

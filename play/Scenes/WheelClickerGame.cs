@@ -1,4 +1,3 @@
-using EduUtils.GameUtil;
 using UnityEngine;
 
 public static partial class Scenes
@@ -17,9 +16,7 @@ public static partial class Scenes
 		game.badFxSound = Clip("Bad");
 		game.speechFX = Clips(1.5f, "BigWheels", "SmallWheels");
 		game.relistenButton = Picture("Relisten", new Vector3(-8, 4.3f));
-		var lives = Make("Lives", new Vector3(6, 4.6f));
-		for (int i = 0; i < 3; i++) Picture("Life" + (i + 1), new Vector3(6 + i, 4.6f), lives.transform, 0.8f, 0.8f);
-		game.lifeHUD = lives.AddComponent<LifeHUD>();
+		game.lifeHUD = Lives(new Vector3(6, 4.6f));
 		game.goodEffectPrefab = Effect("GoodEffect").gameObject;
 		game.bigWheelPrefab = Sequence("BigWheel", Vector3.zero, Play.Prefabs.transform, "BigCarWheel", "BigBikeWheel", "BigTractorWheel");
 		game.smallWheelPrefab = Sequence("SmallWheel", Vector3.zero, Play.Prefabs.transform, "SmallCarWheel", "SmallBikeWheel", "SmallTractorWheel");
