@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace EduUtils.Events.System_Event
 {
@@ -14,8 +13,6 @@ namespace EduUtils.Events.System_Event
 		public event TweenCallbackHelperDelegate TweenEventTarget;
 
 		private DOTweenAnimation tweenAnimation;
-		private UnityAction onTweenComplete;
-		private bool raised;
 
 		/// <summary>
 		/// Hooked in Awake, so the handler a caller adds right after Instantiate is in place long
@@ -24,27 +21,12 @@ namespace EduUtils.Events.System_Event
 		void Awake()
 		{
 			tweenAnimation = GetComponent<DOTweenAnimation>();
-			if (tweenAnimation == null)
-			{
-				Debug.LogWarning(name + " has no DOTweenAnimation to wait for");
-				return;
-			}
-			if (tweenAnimation.onComplete == null)
-			{
-				tweenAnimation.onComplete = new UnityEvent();
-			}
-			onTweenComplete = TweenCompleted;
-			tweenAnimation.onComplete.AddListener(onTweenComplete);
+			tweenAnimation.onComplete.AddListener(TweenCompleted);
 		}
 
 		private void TweenCompleted()
 		{
-			if (raised)
-			{
-				return;
-			}
-			raised = true;
-			tweenAnimation.onComplete.RemoveListener(onTweenComplete);
+			tweenAnimation.onComplete.RemoveListener(TweenCompleted);
 			if (TweenEventTarget != null)
 			{
 				TweenEventTarget(this);
