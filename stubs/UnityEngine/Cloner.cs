@@ -14,24 +14,17 @@ namespace UnityEngine
 
         internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
         {
-            if (original is GameObject || original is Component)
-            {
-                var root = original as GameObject ?? ((Component)(Object)original).gameObject;
-                var map = new Dictionary<Object, Object>();
-                var copy = CloneTree(root, map);
-                foreach (var pair in map)
-                    if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-                Host.roots.Add(copy);
-                copy.name = root.name + "(Clone)";
-                copy.transform.localPosition = position ?? root.transform.position;
-                copy.transform.localRotation = rotation ?? root.transform.rotation;
-                Host.Wake(copy);
-                return (T)map[original];
-            }
-            var plain = (T)Activator.CreateInstance(original.GetType(), true);
-            CopyFields(original, plain, new Dictionary<Object, Object>());
-            plain.name = original.name + "(Clone)";
-            return plain;
+            var root = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var map = new Dictionary<Object, Object>();
+            var copy = CloneTree(root, map);
+            foreach (var pair in map)
+                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+            Host.roots.Add(copy);
+            copy.name = root.name + "(Clone)";
+            copy.transform.localPosition = position ?? root.transform.position;
+            copy.transform.localRotation = rotation ?? root.transform.rotation;
+            Host.Wake(copy);
+            return (T)map[original];
         }
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
