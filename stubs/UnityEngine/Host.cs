@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -116,7 +115,7 @@ namespace UnityEngine
         internal static void StopCoroutinesIn(GameObject go)
         {
             foreach (var co in coroutines)
-                if (co.owner.gameObject == go || IsUnder(co.owner.transform, go.transform)) co.done = true;
+                if (IsUnder(co.owner.transform, go.transform)) co.done = true;
         }
 
         static bool IsUnder(Transform t, Transform ancestor)
