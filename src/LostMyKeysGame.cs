@@ -174,7 +174,7 @@ public class LostMyKeysGame : MainGameScript
 
 		// asked is incremented in putQ, so this check sees the count that already includes the
 		// current question.
-		if (asked <= toAsk)
+		if (asked < toAsk)
 		{
 			putQ();
 		}

@@ -23,11 +23,12 @@ public class LostMyKeysGameTests
 	}
 
 	[Fact]
-	public void FindingTheNamedKeySixTimesWins()
+	public void FindingTheNamedKeyFiveTimesInFiveRoomsWins()
 	{
 		PlayQuestions(false);
 		Assert.Equal(1, Play.Result);
-		Assert.Equal(6, TestPlay.Log.Count(l => l == "Good click"));
+		Assert.Equal(5, TestPlay.Log.Count(l => l == "Good click"));
+		Assert.Equal(5, TestPlay.Log.Where(l => l.EndsWith(" key")).Distinct().Count());
 	}
 
 	[Fact]
