@@ -99,7 +99,7 @@ namespace UnityEngine
         public Vector2 velocity;
         Vector2 force;
 
-        public void AddForce(Vector2 f) { force += f; }
+        public void AddForce(Vector2 f) { if (gameObject.activeInHierarchy) force += f; }
 
         internal void Step(float dt)
         {

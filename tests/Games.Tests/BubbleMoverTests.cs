@@ -61,4 +61,21 @@ public class BubbleMoverTests
 		Assert.Equal(0, Play.Result);
 		Assert.Contains("END GAME BAD", TestPlay.Log);
 	}
+
+	[Fact]
+	public void HoldingTheDryerThroughABurstGivesTheReturningBubbleNoJumpInSpeed()
+	{
+		TestPlay.Load("BubbleMover");
+		var game = UnityEngine.Object.FindObjectsOfType<BubbleMover>()[0];
+		var body = game.bubble.GetComponent<Rigidbody2D>();
+		Host.Hover(TestPlay.Find("BottomWall"));
+		Host.Press();
+		Host.Run(0.5f);
+		float before = body.velocity.y;
+		Assert.True(Host.Touch(game.bubble, game.obstacles[0].CurrentChild));
+		Assert.False(game.bubble.activeSelf);
+		Assert.True(TestPlay.WaitFor(() => game.bubble.activeSelf, 5));
+		Host.Frame();
+		Assert.InRange(body.velocity.y, before - 0.5f, before + 0.5f);
+	}
 }
