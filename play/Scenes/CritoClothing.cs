@@ -33,6 +33,8 @@ public static partial class Scenes
 		}
 		game.stars[0].setCurrentChildIndex(1);
 		game.rightSideEaring = Variants("CritoEarringsRight", new Vector3(0.6f, -1), 3);
+		Make("CritoEarringsRightNone", new Vector3(0.6f, -1), game.rightSideEaring.transform);
+		game.rightSideEaring.setCurrentChildIndex(3);
 		game.leftButtons = new[] { Picture("LeftUp", new Vector3(-8, 3)), Picture("LeftDown", new Vector3(-8, -3)) };
 		game.rightButtons = new[] { Picture("RightUp", new Vector3(8, 3)), Picture("RightDown", new Vector3(8, -3)) };
 		game.bottomButtons = new[] { Picture("Back", new Vector3(-2, -4.5f)), Picture("Forward", new Vector3(2, -4.5f)) };
