@@ -505,9 +505,8 @@ public class ButtonsMatch : MainGameScript
                 {
                     //good
                     sManager.Play(goodFXClip);
-                    // pPos holds the position of the last pair resolved this frame, so with
-                    // several pairs the effect appears only at that spot.
-                    Instantiate(goodeffectPrefab, pPos, new Quaternion());
+                    // Each pair's effect appears where its button1 is, as its zap did.
+                    Instantiate(goodeffectPrefab, p.button1.transform.position, new Quaternion());
                 }
             }
             if (p.button1 != null)

@@ -54,9 +54,9 @@ public class ClickablePageArea : MonoBehaviour {
         _areaRenderer.color = Vector4.zero;
 
         var box = gameObject.AddComponent<BoxCollider2D>();
-        // Sizing from the renderer bounds makes the hit area match the drawn rect, including
-        // transform scale.
-        box.size = _areaRenderer.bounds.size;
+        // The collider takes the sprite's local size, the rect's; transform scale applies to both
+        // alike, so the hit area matches the drawn rect.
+        box.size = new Vector2(rect.width, rect.height);
     }
 
 	private void OnBookAreaClick(GameObject target, MouseEventType type){

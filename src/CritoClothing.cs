@@ -88,9 +88,10 @@ public class CritoClothing : MainGameScript{
     }
 
     private void FinishButtonClicked(GameObject target, MouseEventType type){
-        // Not guarded by canClick, and it can spawn a new effect each time it is tapped. nrClothOn
-        // counts every dress action, including repeats.
+        // Not guarded by canClick; the first tap stops listening, so one effect ends the game.
+        // nrClothOn counts every dress action, including repeats.
         if (type == MouseEventType.MouseDown && nrClothOn > 0){
+            finishButton.GetComponent<MouseEventSystem>().MouseEvent -= FinishButtonClicked;
             sManager.Play(goodFXClip);
             var o = Instantiate(goodEffectPrefab, Vector3.zero, Quaternion.identity);
             o.ParticleSystemDone += GoodEffectDone;

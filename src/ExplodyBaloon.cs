@@ -66,7 +66,7 @@ public class ExplodyBaloon : MainGameScript{
         if (this.isInflating){
             this.isGameRuning                 = false;
             // Shrinks and hides the ship, and stops spawning until the explosion finishes;
-            // ExplosionEffectDone restarts both.
+            // ExplosionEffectDone restarts both unless the last life is gone.
             this.ship.transform.localScale = new Vector3(startFrom, startFrom, 1);
             this.ship.SetActive(false);
             Debug.Log("bad hit!");
@@ -76,6 +76,8 @@ public class ExplodyBaloon : MainGameScript{
             o.ParticleSystemDone += ExplosionEffectDone;
             if (lifeHUD.decreaseLifes() == 0){
                 Debug.Log("END GAME BAD");
+                // The game is over, so the explosion does not bring the ship back.
+                o.ParticleSystemDone -= ExplosionEffectDone;
                 die(0);
                 // Returns before destroying the arrow; die is left to handle the end state.
                 return;

@@ -122,9 +122,9 @@ public class TransportationWayGame : MainGameScript
                 // Each question owns two consecutive card children, 2*q and 2*q+1; r picks the
                 // order.
                 card[i].setCurrentChildIndex(qRandom.randomRule.getLastBlock() * 2 + r);
-                // Adds a new listener on every new question; handlers from earlier questions stay
-                // attached.
-                card[i].gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += cardClick;
+                // One listener per card: the one from an earlier question is taken off first.
+                card[i].gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= cardClick;
+                card[i].gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += cardClick;
                 Debug.Log(card[cardRandom.randomRule.getLastBlock()].name + " is correct");
             }
             card[i].transform.localScale = Vector3.zero;

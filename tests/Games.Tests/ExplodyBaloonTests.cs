@@ -40,8 +40,11 @@ public class ExplodyBaloonTests
 	public void ArrowsHittingItWhileItInflatesCostTheThreeLives()
 	{
 		TestPlay.Load("ExplodyBaloon");
+		var ship = TestPlay.Find("Baloon");
 		Inflate(false);
 		Assert.Equal(0, Play.Result);
 		Assert.Equal(3, TestPlay.Log.Count(l => l == "bad hit!"));
+		Host.Run(3); // the last explosion ends
+		Assert.False(ship.activeSelf);
 	}
 }
