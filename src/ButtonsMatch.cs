@@ -61,7 +61,7 @@ public class ButtonsMatch : MainGameScript
 
     public LifeHUD lifeHUD;
 
-    public List<ButtonsMatch.ButtonPair> pairsToCheck = new List<ButtonsMatch.ButtonPair>();
+    public List<ButtonPair> pairsToCheck = new List<ButtonPair>();
 
     /// <summary>
     /// Slot 0 holds the first pick and slot 1 the second; doCheck runs as soon as both are set.
@@ -173,14 +173,14 @@ public class ButtonsMatch : MainGameScript
         // is cancelled before die(0).
         if (buttons.Count >= maxButtons)
         {
-            DG.Tweening.DOTween.KillAll(false);
+            DOTween.KillAll(false);
 
             Debug.Log("End game bad!");
             foreach (ButtonObject b in buttons)
             {
                 if (b.GetComponent<MouseEventSystem>() != null)
                 {
-                    UnityEngine.GameObject.Destroy(b.GetComponent<MouseEventSystem>());
+                    Destroy(b.GetComponent<MouseEventSystem>());
                 }
             }
 
@@ -190,7 +190,7 @@ public class ButtonsMatch : MainGameScript
             return;
         }
 
-        GameObject newButton = UnityEngine.Object.Instantiate(buttonPrefab);
+        GameObject newButton = Instantiate(buttonPrefab);
         newButton.name = "button" + buttons.Count;
 
         Vector3 startPosition = new Vector3(UnityEngine.Random.Range(MIN_START_X, MAX_START_X), START_Y);
@@ -209,7 +209,7 @@ public class ButtonsMatch : MainGameScript
         newButton.GetComponent<ObjectSequence>().CurrentChild.transform.DOShakePosition(10f, new Vector3(0.1f, 0f)).SetEase(Ease.Linear).SetLoops(-1);
 
         //add callbeck for mouse down
-        newButton.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(buttonClick);
+        newButton.AddComponent<MouseEventSystem>().MouseEvent += buttonClick;
 
         buttons.Add(newButton.GetComponent<ButtonObject>());
     }
@@ -364,17 +364,16 @@ public class ButtonsMatch : MainGameScript
                         canClick = false;
                         foreach (var item in buttons)
                         {
-                            Component c = item as Component;
-                            DG.Tweening.DOTween.Kill(c.GetComponent<ObjectSequence>().CurrentChild.transform);
-                            DG.Tweening.DOTween.Kill(c.transform);
+                            DOTween.Kill(item.GetComponent<ObjectSequence>().CurrentChild.transform);
+                            DOTween.Kill(item.transform);
                         }
                         CancelInvoke();
                         isEnd = true;
-                        foreach (ButtonObject button in this.buttons)
+                        foreach (ButtonObject button in buttons)
                         {
                             if (button.GetComponent<MouseEventSystem>() != null)
                             {
-                                UnityEngine.GameObject.Destroy(button.GetComponent<MouseEventSystem>());
+                                Destroy(button.GetComponent<MouseEventSystem>());
                             }
                         }
                         EndGame();
@@ -425,13 +424,13 @@ public class ButtonsMatch : MainGameScript
                             isEnd = true;
                             reallyEndTheGame = true;
                             //we are doomed
-                            DG.Tweening.DOTween.KillAll(false);
+                            DOTween.KillAll(false);
                             Debug.Log("End game bad!");
                             foreach (ButtonObject b in buttons)
                             {
                                 if (b.GetComponent<MouseEventSystem>() != null)
                                 {
-                                    UnityEngine.GameObject.Destroy(b.GetComponent<MouseEventSystem>());
+                                    Destroy(b.GetComponent<MouseEventSystem>());
                                 }
                             }
                             CancelInvoke();
@@ -447,13 +446,13 @@ public class ButtonsMatch : MainGameScript
                 }
                 if (p.button1 != null)
                 {
-                    DG.Tweening.DOTween.Kill(p.button1.transform);
+                    DOTween.Kill(p.button1.transform);
                     buttons.Remove(p.button1.GetComponent<ButtonObject>());
                 }
 
                 if (p.button2 != null)
                 {
-                    DG.Tweening.DOTween.Kill(p.button2.transform);
+                    DOTween.Kill(p.button2.transform);
                     buttons.Remove(p.button2.GetComponent<ButtonObject>());
                 }
                 pairsToRemove.Add(p);
@@ -464,15 +463,14 @@ public class ButtonsMatch : MainGameScript
                     // spawns where button1 is and moves off to a free target.
                     if (child < BUTTONS_SPRITES)
                     {
-                        GameObject zap = GameObject.Instantiate(ZappPrefab, pPos, new Quaternion());
+                        Instantiate(ZappPrefab, pPos, new Quaternion());
                         Debug.Log("Should unite 2 buttons");
-                        GameObject newButton = UnityEngine.Object.Instantiate(buttonPrefab);
+                        GameObject newButton = Instantiate(buttonPrefab);
                         newButton.name = "button" + buttons.Count;
 
                         newButton.GetComponent<ObjectSequence>().CurrentChildIndex = child;
 
-                        Vector3 sPos = pPos;
-                        newButton.transform.position = sPos;
+                        newButton.transform.position = pPos;
                         completedButtons.Add(newButton);
 
                         if (!p.isFinal)
@@ -481,7 +479,7 @@ public class ButtonsMatch : MainGameScript
                             if (child < BUTTONS_SPRITES)
                             {
                                 //add callbeck for mouse down
-                                newButton.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(buttonClick);
+                                newButton.AddComponent<MouseEventSystem>().MouseEvent += buttonClick;
                             }
                             buttons.Add(newButton.GetComponent<ButtonObject>());
                         }
@@ -515,7 +513,7 @@ public class ButtonsMatch : MainGameScript
                 {
                     completedButtons.Remove(p.button1.gameObject);
                 }
-                p.button1.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(buttonClick);
+                p.button1.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= buttonClick;
                 Destroy(p.button1.gameObject);
             }
             if (p.button2 != null)
@@ -524,7 +522,7 @@ public class ButtonsMatch : MainGameScript
                 {
                     completedButtons.Remove(p.button2.gameObject);
                 }
-                p.button2.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(buttonClick);
+                p.button2.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= buttonClick;
                 Destroy(p.button2.gameObject);
             }
 
@@ -542,7 +540,7 @@ public class ButtonsMatch : MainGameScript
         {
             isEnd = true;
             reallyEndTheGame = true;
-            DG.Tweening.DOTween.KillAll(false);
+            DOTween.KillAll(false);
             Debug.Log("End game good!");
             die(1);
             //END GAME!!!
