@@ -89,10 +89,10 @@ public class TheaterGame : MainGameScript
 
         for (int i = 0; i < kids.Length; i++)
         {
-            kids[i].gameObject.AddComponent<KidMouseEvent>().MouseEvent += new GenericMouseEvent<KidBody>.MouseDelegate(kidClick);
+            kids[i].gameObject.AddComponent<KidMouseEvent>().MouseEvent += kidClick;
         }
         //the relistne button
-        relistenButton.GetOrAddComponent<EduUtils.Events.MouseEventSystem>().MouseEvent += new EduUtils.Events.GenericMouseEvent<GameObject>.MouseDelegate(RelistenButtonClicked);
+        relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += RelistenButtonClicked;
 
         putQ();
     }
@@ -138,7 +138,7 @@ public class TheaterGame : MainGameScript
                     {
                         canClick = false;
                         Debug.Log("good answer!");
-                        Instantiate(goodEffectPrefab, Vector3.zero, Quaternion.identity).ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(goodEffectDone);
+                        Instantiate(goodEffectPrefab, Vector3.zero, Quaternion.identity).ParticleSystemDone += goodEffectDone;
                     }
                 }
                 else
