@@ -24,7 +24,7 @@ public class WheelClickerGame : MainGameScript {
 
 	public GameObject relistenButton;
 
-	public EduUtils.GameUtil.LifeHUD lifeHUD;
+	public LifeHUD lifeHUD;
 
 	public int clicked;
 	public GameObject goodEffectPrefab;
@@ -86,7 +86,7 @@ public class WheelClickerGame : MainGameScript {
 	void putQ()
 	{
 		// Big wheels are wanted only when the randomizer returns 1 or less.
-		bigIsGood = (rndWheelSize.getRandom() - 1 < 1) ? true : false;
+		bigIsGood = rndWheelSize.getRandom() - 1 < 1;
 		addWheel();
 		// Spawns one wheel at once, then one every wheelInterval seconds. Callers must
 		// CancelInvoke first, or the repeats stack.
