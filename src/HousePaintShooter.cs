@@ -123,7 +123,7 @@ public class HousePaintShooter : MainGameScript
                 sManager.Play(shootFXClip);
 
                 // Gun child indices 0..2 match gunDirection, set in putQ from the target house.
-                if ((int)gun.CurrentChildIndex != gunDirection)
+                if (gun.CurrentChildIndex != gunDirection)
                 {
                     gun.setCurrentChildIndex(gunDirection);
                 }

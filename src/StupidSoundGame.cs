@@ -124,9 +124,9 @@ public class StupidSoundGame : MainGameScript
 				// These three child names choose the big-animal clip array. Any other name uses
 				// the small array, so the names must match the big sequences' children.
 				if(allAnimals[questionIndex].CurrentChild.name == "cal" || allAnimals[questionIndex].CurrentChild.name == "cow" || allAnimals[questionIndex].CurrentChild.name == "magar")
-					reListenSound = sManager.Play (bigAnimalsSpeechFXClip[(int)allAnimals[questionIndex].CurrentChildIndex]);
+					reListenSound = sManager.Play (bigAnimalsSpeechFXClip[allAnimals[questionIndex].CurrentChildIndex]);
 				else
-					reListenSound = sManager.Play (smallAnimalsSpeechFXClip[(int)allAnimals[questionIndex].CurrentChildIndex]); 
+					reListenSound = sManager.Play (smallAnimalsSpeechFXClip[allAnimals[questionIndex].CurrentChildIndex]); 
 			}
 		}
 	}
@@ -140,11 +140,11 @@ public class StupidSoundGame : MainGameScript
 		Debug.Log(allAnimals[questionIndex].CurrentChild.name);
 		if(allAnimals[questionIndex].CurrentChild.name == "cal" || allAnimals[questionIndex].CurrentChild.name == "cow" || allAnimals[questionIndex].CurrentChild.name == "magar")
 		{
-			reListenSound = sManager.Play (bigAnimalsSpeechFXClip[(int)allAnimals[questionIndex].CurrentChildIndex]);
+			reListenSound = sManager.Play (bigAnimalsSpeechFXClip[allAnimals[questionIndex].CurrentChildIndex]);
 		}
 		else
 		{
-			reListenSound = sManager.Play (smallAnimalsSpeechFXClip[(int)allAnimals[questionIndex].CurrentChildIndex]); 
+			reListenSound = sManager.Play (smallAnimalsSpeechFXClip[allAnimals[questionIndex].CurrentChildIndex]); 
 		}
 		// Clicks open one second before the clip ends. A 2.5 s clip enables clicks after 1.5 s;
 		// clips of 1 s or less enable them at once.
