@@ -55,7 +55,7 @@ public class ExplodyBaloon : MainGameScript{
         this.ship.transform.localScale = new Vector3(startFrom, startFrom, 1);
         this.InvokeRepeating("spawnArrow", 0.0f, this.arrowSpawnInterval);
 
-        this.ship.gameObject.AddComponent<ColliderEventSystem>().TriggerEntered += shipTriggered;
+        this.ship.AddComponent<ColliderEventSystem>().TriggerEntered += shipTriggered;
     }
 
     /// <summary>

@@ -156,7 +156,7 @@ public class LostMyKeysGame : MainGameScript
 	private IEnumerator doKeyCleanup(GameObject target)
 	{
 		target.GetComponent<SpriteRenderer>().color = Color.white;
-		ParticleSystemCleaner effect = Instantiate(effectPrefab,target.transform.position, effectPrefab.transform.rotation);
+		Instantiate(effectPrefab,target.transform.position, effectPrefab.transform.rotation);
 		yield return new WaitForSeconds(1);
 		// The key that was just answered is left greyed out.
 		target.GetComponent<SpriteRenderer>().color = new Color(0.294117647f, 0.294117647f, 0.294117647f, 1);

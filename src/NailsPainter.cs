@@ -131,10 +131,10 @@ public class NailsPainter : MainGameScript
                         // clicks arrive.
                         canClickFinger = false;
                         canClickPaint = true;
-                        var obj = Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
+                        Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
                         foreach (var item in fingers)
                         {
-                            item.gameObject.SetActive(false);
+                            item.SetActive(false);
                         }
                     }
                     else
@@ -203,7 +203,7 @@ public class NailsPainter : MainGameScript
         clickedFingers = new List<GameObject>();
         foreach (var item in fingers)
         {
-            item.gameObject.SetActive(true);
+            item.SetActive(true);
         }
         
         fingerToFind = rndFinger.getRandom() - 1;
