@@ -221,12 +221,12 @@ public class ButtonsMatch : MainGameScript
         // Keeps drawing targets until one is at least minDistanceBetween2 from every listed
         // button's destination; with many buttons on screen this loop can take many tries.
         Vector3 targetPosition = new Vector3();
-        bool shouldFind = false;
-        while (!shouldFind)
+        bool foundTarget = false;
+        while (!foundTarget)
         {
             //create a random position
             targetPosition = new Vector3(UnityEngine.Random.Range(MIN_TARGET_X, MAX_TARGET_X), UnityEngine.Random.Range(MIN_TARGET_Y, MAX_TARGET_Y));
-            shouldFind = !shouldMove(targetPosition);
+            foundTarget = !isTooClose(targetPosition);
         }
         button.GetComponent<ButtonObject>().destionation = targetPosition;
         button.transform.DOMove(targetPosition, calculator.calcTime(button.transform.position, targetPosition));
@@ -236,7 +236,7 @@ public class ButtonsMatch : MainGameScript
     /// Returns true when the target is too close to an existing destination, so true means reject
     /// this position.
     /// </summary>
-    private bool shouldMove(Vector3 targetPosition)
+    private bool isTooClose(Vector3 targetPosition)
     {
         foreach (ButtonObject b in buttons)
         {
