@@ -143,9 +143,9 @@ public class EggCatcher : MainGameScript
 			// Killing the running tween lets a new click retarget the basket instead of stacking
 			// moves.
 			basket.transform.DOKill();
-			Vector3 temp = new Vector3(target.transform.position.x, basket.transform.position.y, basket.transform.position.z);
-			float t = timeCalc.calcTime(basket.transform.position, temp);
-			basket.transform.DOMoveX (temp.x, t).SetEase (Ease.Linear);
+			Vector3 targetPosition = new Vector3(target.transform.position.x, basket.transform.position.y, basket.transform.position.z);
+			float t = timeCalc.calcTime(basket.transform.position, targetPosition);
+			basket.transform.DOMoveX (targetPosition.x, t).SetEase (Ease.Linear);
 		}
 	}
 

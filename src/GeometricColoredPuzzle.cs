@@ -71,13 +71,13 @@ public class GeometricColoredPuzzle : MainGameScript
         leftBricks = new GameObject[leftBrickPositions.Length];
         for (int i = 0; i < leftBrickPositions.Length; i++)
         {
-            GameObject tmp = Instantiate(brickPrefabs[brickStyle], leftBrickPositions[i].position, Quaternion.identity);
+            GameObject brick = Instantiate(brickPrefabs[brickStyle], leftBrickPositions[i].position, Quaternion.identity);
             // Each left brick draws a random shape; since the draws come from one Randomizer, the
             // pool may run out, which is why the loops below reset it first.
-            tmp.GetComponent<ObjectSequence>().setCurrentChildIndex((rndBrick.getRandom()-1));
-            tmp.GetComponent<BoxCollider2D>().enabled = true;
-            tmp.GetOrAddComponent<MouseEventSystem>().MouseEvent += LeftBrickClicked;
-            leftBricks[i] = tmp;
+            brick.GetComponent<ObjectSequence>().setCurrentChildIndex((rndBrick.getRandom()-1));
+            brick.GetComponent<BoxCollider2D>().enabled = true;
+            brick.GetOrAddComponent<MouseEventSystem>().MouseEvent += LeftBrickClicked;
+            leftBricks[i] = brick;
         }
 
         //middle bricks
@@ -103,12 +103,12 @@ public class GeometricColoredPuzzle : MainGameScript
         // Three bricks are laid as A B A, so the first expected click is index 1 (B).
         for (int i = 0; i < 3; i++)
         {
-            GameObject tmp = Instantiate(brickPrefabs[brickStyle], new Vector3(brickXPos, startBrickYPos, 0), Quaternion.identity);
-            ObjectSequence brickSequence = tmp.GetComponent<ObjectSequence>();
+            GameObject brick = Instantiate(brickPrefabs[brickStyle], new Vector3(brickXPos, startBrickYPos, 0), Quaternion.identity);
+            ObjectSequence brickSequence = brick.GetComponent<ObjectSequence>();
             brickSequence.setCurrentChildIndex(brickForms[i % 2]);
             // Each brick starts at the last one's width minus 0.02, making a slight overlap.
             brickXPos += brickSequence.CurrentChild.GetComponent<SpriteRenderer>().bounds.size.x - 0.02f;
-            completedBricks.Add(tmp);
+            completedBricks.Add(brick);
         }
         nextBrickIndex = 1;
         canClick = true;
@@ -123,9 +123,9 @@ public class GeometricColoredPuzzle : MainGameScript
             {
                 Debug.Log("GOOD CLICK");
                 sManager.Play(goodFXClip);
-                GameObject tmp = Instantiate(brickPrefabs[brickStyle], new Vector3(brickXPos, startBrickYPos, 0), Quaternion.identity);
-                completedBricks.Add(tmp);
-                ObjectSequence brickSequence = tmp.GetComponent<ObjectSequence>();
+                GameObject brick = Instantiate(brickPrefabs[brickStyle], new Vector3(brickXPos, startBrickYPos, 0), Quaternion.identity);
+                completedBricks.Add(brick);
+                ObjectSequence brickSequence = brick.GetComponent<ObjectSequence>();
                 brickSequence.setCurrentChildIndex(brickForms[nextBrickIndex]);
                 // A correct pick clears the wrong-brick list so those bricks are usable for the
                 // next step.
@@ -138,12 +138,12 @@ public class GeometricColoredPuzzle : MainGameScript
                     canClick = false;
                     if (rowCount >= 6)
                     {
-                        ParticleSystemCleaner t = Instantiate(goodEffectPrefab, new Vector3(2.32f, tmp.transform.position.y, 0), Quaternion.identity);
+                        ParticleSystemCleaner t = Instantiate(goodEffectPrefab, new Vector3(2.32f, brick.transform.position.y, 0), Quaternion.identity);
                         t.ParticleSystemDone += GoodEffectDoneGameEnd;
                     }
                     else
                     {
-                        ParticleSystemCleaner t = Instantiate(goodEffectPrefab, new Vector3(2.32f, tmp.transform.position.y, 0), Quaternion.identity);
+                        ParticleSystemCleaner t = Instantiate(goodEffectPrefab, new Vector3(2.32f, brick.transform.position.y, 0), Quaternion.identity);
                         t.ParticleSystemDone += GoodeEffectDone;
                         // The next row starts one brick height higher, again overlapped by 0.02.
                         startBrickYPos += brickSequence.CurrentChild.GetComponent<SpriteRenderer>().bounds.size.y - 0.02f;

@@ -135,12 +135,12 @@ public class HousePaintShooter : MainGameScript
                     waterIndex = 0;
                 }
                 gunWaters[gunDirection].setCurrentChildIndex(waterIndex);
-                GameObject tmpBullet = Instantiate(bulletPrefab, bulletStartPositions[gunDirection].position, Quaternion.identity);
+                GameObject bullet = Instantiate(bulletPrefab, bulletStartPositions[gunDirection].position, Quaternion.identity);
                 // Paint positions come from houseToShoot, but the random spot draw uses the
                 // clicked house's pool; on this path both indices are equal.
                 Vector3 nextPos = paintPositions[houseToShoot].elements[rndPaintPosition[clickedHouseIndex].getRandom() - 1].transform.position;
-                float t = timeCalc.calcTime(tmpBullet.transform.position, nextPos);
-                tmpBullet.transform.DOMove(nextPos, t).SetEase(Ease.Linear).OnComplete(()=>BulletHitHouse(tmpBullet, nextPos));
+                float t = timeCalc.calcTime(bullet.transform.position, nextPos);
+                bullet.transform.DOMove(nextPos, t).SetEase(Ease.Linear).OnComplete(()=>BulletHitHouse(bullet, nextPos));
             }
             else
             {

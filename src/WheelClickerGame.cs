@@ -160,19 +160,19 @@ public class WheelClickerGame : MainGameScript {
 				prefabToInstantiate = bigWheelPrefab;
 			}
 		}
-		ObjectSequence tempWheel = Instantiate(prefabToInstantiate);
+		ObjectSequence wheel = Instantiate(prefabToInstantiate);
 
-		tempWheel.transform.position = spawnPoints[wheelSpawnRandom.getRandom(false)].position;
+		wheel.transform.position = spawnPoints[wheelSpawnRandom.getRandom(false)].position;
 
-		Vector3 tgtPos = tempWheel.transform.position;
+		Vector3 tgtPos = wheel.transform.position;
 		tgtPos.y = yTarget;
 
 		// The second argument is a duration, so larger wheelFallSpeed values fall slower. Wheels
 		// that are not clicked are destroyed on arrival with no life lost.
-		tempWheel.transform.DOMove(tgtPos, wheelFallSpeed, false).SetEase(Ease.Linear).OnComplete(()=>{wheelDone(tempWheel);});
-		tempWheel.setCurrentChildIndex(wheelIndex);
+		wheel.transform.DOMove(tgtPos, wheelFallSpeed, false).SetEase(Ease.Linear).OnComplete(()=>{wheelDone(wheel);});
+		wheel.setCurrentChildIndex(wheelIndex);
 
-		tempWheel.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += doClick;
+		wheel.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += doClick;
 	}
 
 	void doClick(ObjectSequence target, MouseEventType type)
@@ -226,10 +226,10 @@ public class WheelClickerGame : MainGameScript {
 
 	}
 
-	void wheelDone(ObjectSequence tempWheel)
+	void wheelDone(ObjectSequence wheel)
 	{
 		//destroy wheels that reach the end
-		Destroy(tempWheel.gameObject);
+		Destroy(wheel.gameObject);
 	}
 
 }
